@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PrintMecanimStates : MonoBehaviour
+{
+	public RuntimeAnimatorController runtimeAnimatorController;
+	public int layer;
+	
+	void Start()
+	{
+		// Runs once when the component starts.
+		PrintStates();
+	}
+	
+	public void PrintStates()
+	{
+	}
+}
