@@ -13,5 +13,9 @@ public class PrintMecanimStates : MonoBehaviour
 	
 	public void PrintStates()
 	{
+		foreach (var state in runtimeAnimatorController.layers[layer].states)
+		{
+			Debug.Log(state);
+		}
 	}
 }
