@@ -152,6 +152,7 @@ namespace UnityEngine
         private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
         public Shader shader;
+        public Texture2D mainTexture;
 
         public void SetColor(string propertyName, Color color)
         {

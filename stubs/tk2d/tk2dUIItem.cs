@@ -1,20 +1,24 @@
 // Stand-in for 2D Toolkit's tk2dUIItem and its UI manager: each frame the pointer (mouse button 0)
 // is hit-tested against the BoxCollider2Ds of active items, nearest z first. Press gives OnDown;
-// release gives OnRelease and, if still over the item and not Exit()ed, OnClick. Not tk2d's code.
+// release gives OnRelease and, if still over the item and not Exit()ed, OnClick. An item that
+// registers presses from children gets the press and release of the items below it too, after them.
+// Not tk2d's code.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 [RequireComponent(typeof(BoxCollider2D))]
 public class tk2dUIItem : MonoBehaviour
 {
-    private static tk2dUIItem pressed;
+    private static readonly List<tk2dUIItem> pressed = new List<tk2dUIItem>();
     private static bool exited;
+
+    public bool registerPressFromChildren;
 
     public event Action OnDown;
     public event Action OnRelease;
     public event Action OnClick;
-    public event Action<tk2dUIItem> OnDownUIItem;
     public event Action<tk2dUIItem> OnClickUIItem;
     public event Action<tk2dUIItem> OnReleaseUIItem;
 
@@ -25,13 +29,13 @@ public class tk2dUIItem : MonoBehaviour
 
     public bool IsPressed
     {
-        get { return pressed == this && !exited; }
+        get { return pressed.Contains(this); }
     }
 
     /// <summary>Cancels the current press, so its release gives no click.</summary>
     public void Exit()
     {
-        if (pressed == this)
+        if (pressed.FirstOrDefault() == this)
         {
             exited = true;
         }
@@ -48,32 +52,40 @@ public class tk2dUIItem : MonoBehaviour
         Vector2 point = Input.mousePosition;
         if (Input.GetMouseButtonDown(0))
         {
-            pressed = Engine.sceneObjects.Where(g => !g.IsGone && g.activeInHierarchy)
+            pressed.Clear();
+            exited = false;
+            var hit = Engine.sceneObjects.Where(g => !g.IsGone && g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<tk2dUIItem>())
                 .Where(i => i.awoken && i.Hits(point))
                 .OrderBy(i => i.transform.position.z).FirstOrDefault();
-            exited = false;
-            if (pressed != null)
+            for (var t = hit == null ? null : hit.transform; t != null; t = t.parent)
             {
-                pressed.OnDown?.Invoke();
-                pressed.OnDownUIItem?.Invoke(pressed);
+                var item = t.GetComponent<tk2dUIItem>();
+                if (item != null && (item == hit || item.registerPressFromChildren))
+                {
+                    pressed.Add(item);
+                }
+            }
+            foreach (var item in pressed.ToList())
+            {
+                item.OnDown?.Invoke();
             }
         }
-        else if (Input.GetMouseButtonUp(0) && pressed != null)
+        else if (Input.GetMouseButtonUp(0) && pressed.Count > 0)
         {
-            var item = pressed;
-            bool click = !exited && item.Hits(point);
-            pressed = null;
-            if (item == null)
+            var items = pressed.ToList();
+            var hit = items[0];
+            bool click = !exited && hit != null && hit.Hits(point);
+            pressed.Clear();
+            foreach (var item in items.Where(i => i != null))
             {
-                return;
-            }
-            item.OnRelease?.Invoke();
-            item.OnReleaseUIItem?.Invoke(item);
-            if (click)
-            {
-                item.OnClick?.Invoke();
-                item.OnClickUIItem?.Invoke(item);
+                item.OnRelease?.Invoke();
+                item.OnReleaseUIItem?.Invoke(item);
+                if (item == hit && click)
+                {
+                    hit.OnClick?.Invoke();
+                    hit.OnClickUIItem?.Invoke(hit);
+                }
             }
         }
     }

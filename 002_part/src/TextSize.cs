@@ -1,0 +1,5 @@
+public enum TextSize
+{
+    Normal,
+    Large,
+}

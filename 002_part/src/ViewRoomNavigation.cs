@@ -1,0 +1,6 @@
+/// <summary>
+/// The navigation shown over a room.
+/// </summary>
+public class ViewRoomNavigation : View
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A view transition step; the dynamic content button makes none.
+/// </summary>
+public class ViewTransitionChainEvent
+{
+}
