@@ -39,10 +39,68 @@ public abstract class GameHost : IDisposable
         EngineHost.Reset();
     }
 
-    /// <summary>The Player's builder; a test adds the content that its scene needs.</summary>
+    /// <summary>Scene content that a room only finds by type, added under the room.</summary>
+    protected Action<Transform> roomContent;
+
+    /// <summary>The Player's builder, plus this test's room content.</summary>
     protected virtual void BuildScene(string pScene)
     {
         PlayerScenes.Build(pScene);
+        var room = UnityEngine.Object.FindObjectOfType<BaseRoom>();
+        if (room != null && roomContent != null)
+        {
+            roomContent(room.transform);
+        }
+    }
+
+    /// <summary>Scene content: a component on the object at pPath below pParent, at pPosition.</summary>
+    protected static T Add<T>(Transform pParent, string pPath, Vector3 pPosition) where T : Component
+    {
+        var current = pParent;
+        foreach (var name in pPath.Split('/'))
+        {
+            var next = current.Find(name);
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                next.parent = current;
+            }
+            current = next;
+        }
+        current.position = pPosition;
+        return current.gameObject.GetComponent<T>() ?? current.gameObject.AddComponent<T>();
+    }
+
+    protected BaseRoom Room
+    {
+        get { return UnityEngine.Object.FindObjectOfType<BaseRoom>(); }
+    }
+
+    protected static bool IsReady(BaseRoom pRoom)
+    {
+        return (bool)typeof(BaseRoom).GetField("_isStarted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pRoom);
+    }
+
+    /// <summary>The navigation offers "next" once the room has completed.</summary>
+    protected bool IsCompleted
+    {
+        get { return Views.GetView<ViewRoomNavigation>().nextButton.gameObject.activeSelf; }
+    }
+
+    /// <summary>Opens the room scene as the editor's Play button would: it boots and enters it.</summary>
+    protected void EnterRoom(string pScene)
+    {
+        Application.LoadLevel(pScene);
+        Run(0.5f);
+    }
+
+    protected void ReadDialogue()
+    {
+        var box = Views.GetView<ViewRoomDialogue>().transform.Find("Box");
+        while (box.gameObject.activeInHierarchy)
+        {
+            Tap(box);
+        }
     }
 
     protected ViewManager Views

@@ -1,8 +1,10 @@
+using RenvaTra.ChainReaction;
 using UnityEngine;
 
 /// <summary>
 /// The program's start (BootScene): makes the session with its views, picks the language, loads
-/// the dynamic content and shows the start menu.
+/// the dynamic content and shows the start menu, or enters the room scene opened directly. A tap
+/// on an unlocked story runs its rooms one after the other and returns to the start menu.
 /// </summary>
 public class ApplicationRunner : MonoBehaviour
 {
@@ -10,7 +12,11 @@ public class ApplicationRunner : MonoBehaviour
     public float dynamicContentTimeout = 5f;
 
     private ApplicationSession _session;
+    private ViewManager _views;
     private ViewStartMenu _startMenu;
+    private ViewRoomNavigation _navigation;
+    private BaseRoom _room;
+    private readonly ChainReaction _flow = new ChainReaction();
 
     private void Awake()
     {
@@ -22,15 +28,20 @@ public class ApplicationRunner : MonoBehaviour
         _session.dynamicContentData = new DynamicContentData(_session);
         var views = new GameObject("ViewManager");
         views.transform.parent = transform;
-        _session.viewManager = views.AddComponent<ViewManager>();
+        _views = _session.viewManager = views.AddComponent<ViewManager>();
 
-        _startMenu = _session.viewManager.GetView<ViewStartMenu>();
+        _startMenu = _views.GetView<ViewStartMenu>();
         _startMenu.session = _session;
         _startMenu.dynamicContentLoader = gameObject.AddComponent<DynamicContentLoader>();
         foreach (var button in _startMenu.storyButtons)
         {
             button.session = _session;
+            button.onClick = OnClickStory;
         }
+
+        _navigation = _views.GetView<ViewRoomNavigation>();
+        _navigation.nextButton.onClick = pButton => LeaveRoom(_room.info.Next());
+        _navigation.homeButton.onClick = pButton => LeaveRoom(null);
     }
 
     private void Start()
@@ -46,6 +57,87 @@ public class ApplicationRunner : MonoBehaviour
             _startMenu.dynamicContentButton.TransitionIn();
         });
 
-        _session.viewManager.AddToActiveViews<ViewStartMenu>();
+        if (RoomPortal.roomInfo != null)
+        {
+            var info = RoomPortal.roomInfo;
+            RoomPortal.roomInfo = null;
+            EnterRoom(info);
+        }
+        else
+        {
+            _views.AddToActiveViews<ViewStartMenu>();
+        }
+    }
+
+    private void Update()
+    {
+        _flow.Update();
+    }
+
+    private void OnClickStory(Button pButton)
+    {
+        var button = (StoryButton)pButton;
+        if (button.state == StoryButton.StoryButtonState.LOCKED)
+        {
+            return;
+        }
+        var info = new RoomInfo();
+        info.Create(button.storyID, 1);
+        _views.RemoveFromActiveViews<ViewStartMenu>();
+        EnterRoom(info);
+    }
+
+    private void EnterRoom(RoomInfo pInfo)
+    {
+        Application.LoadLevel(pInfo.scene);
+        _room = (BaseRoom)FindObjectOfType(typeof(BaseRoom));
+        _room.info = pInfo;
+        _room.session = _session;
+        _room.OnObjectivesComplete = OnObjectivesComplete;
+        _room.Load();
+
+        _flow.Clear();
+        _flow.WaitUntil(() => _room.isLoaded);
+        _flow.AddAction(() =>
+        {
+            _views.AddToActiveViews<ViewRoomNavigation>();
+            _navigation.nextButton.gameObject.SetActive(false);
+            _views.GetView<ViewRoomDialogue>().ShowDialogue(_room);
+            _room.EnterRoom();
+            _room.PrepareReadyRoom();
+        });
+    }
+
+    private void OnObjectivesComplete()
+    {
+        _session.roomsDatabase.SetRoomHasRun(_room.info.storyID, _room.info.roomID, true);
+        _navigation.nextButton.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Leaves the room a second after it was told; then the next room, or the start menu.
+    /// </summary>
+    private void LeaveRoom(RoomInfo pNext)
+    {
+        var room = _room;
+        _navigation.nextButton.gameObject.SetActive(false);
+        room.AboutToLeaveRoom();
+
+        _flow.Clear();
+        _flow.AddDelay(1f);
+        _flow.AddAction(() =>
+        {
+            room.LeaveRoom();
+            room.LeftRoom();
+            if (pNext != null)
+            {
+                EnterRoom(pNext);
+                return;
+            }
+            Destroy(room.gameObject);
+            _views.RemoveFromActiveViews<ViewRoomDialogue>();
+            _views.RemoveFromActiveViews<ViewRoomNavigation>();
+            _views.AddToActiveViews<ViewStartMenu>();
+        });
     }
 }

@@ -10,7 +10,7 @@ public class MoveTargetS01R01 : ValidatableGUIElement
 	[HideInInspector]
 	public Vector3 startPosition;
 
-	private readonly ChainReaction _chain = new ChainReaction();
+	protected readonly ChainReaction _chain = new ChainReaction();
 
 	protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler)
 	{
