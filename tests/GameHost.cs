@@ -94,6 +94,15 @@ public abstract class GameHost : IDisposable
         Run(0.5f);
     }
 
+    /// <summary>Opens the room scene, reads its dialogue and waits until the room is ready.</summary>
+    protected BaseRoom EnterReadyRoom(string pScene)
+    {
+        EnterRoom(pScene);
+        ReadDialogue();
+        Run(1.1f);
+        return Room;
+    }
+
     protected void ReadDialogue()
     {
         var box = Views.GetView<ViewRoomDialogue>().transform.Find("Box");

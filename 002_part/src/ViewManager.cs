@@ -35,4 +35,22 @@ public class ViewManager : MonoBehaviour
     {
         GetView<T>().Hide();
     }
+
+    /// <summary>
+    /// True when the screen point is over an element of a shown view.
+    /// </summary>
+    public bool IsOverView(Vector3 pScreenPoint)
+    {
+        foreach (var hit in Physics2D.OverlapPointAll(pScreenPoint))
+        {
+            for (var parent = hit.transform; parent != null; parent = parent.parent)
+            {
+                if (parent == transform)
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
 }
