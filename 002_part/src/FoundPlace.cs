@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Where a found creature is shown.
+/// </summary>
+public class FoundPlace : MonoBehaviour { }

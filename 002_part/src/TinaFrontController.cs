@@ -1,0 +1,6 @@
+/// <summary>
+/// Tina being given her things.
+/// </summary>
+public class TinaFrontController : BaseCharacterController
+{
+}
