@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Camera, Collider2D, BoxCollider2D and Physics2D: screen units map to
-// world units one to one, and point queries test enabled box colliders of active objects.
+// Stand-in for UnityEngine.Camera, Collider2D, BoxCollider2D and Physics2D: a camera maps screen
+// units to world units one to one around its own x, y (so a camera at the origin maps a point to
+// itself), and point queries test enabled box colliders of active objects.
 // Not Unity's code.
 using System.Linq;
 
@@ -9,7 +10,7 @@ namespace UnityEngine
     {
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return position;
+            return new Vector3(position.x + transform.position.x, position.y + transform.position.y, position.z);
         }
     }
 
