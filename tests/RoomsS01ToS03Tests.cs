@@ -7,7 +7,7 @@ public class RoomsS01ToS03Tests : GameHost
 {
     private static readonly string[] Characters = { "OliviaGRP", "WallyGRP", "JenGRP", "TinaGRP", "FrankGRP" };
 
-    /// <summary>Scene content: the named objects side by side along y.</summary>
+    /// <summary>Scene content: the named objects side by side, 4 units apart, at height pY.</summary>
     private static void Row(Transform pRoom, string pPrefix, string[] pNames, float pY)
     {
         for (int i = 0; i < pNames.Length; i++)
