@@ -1,6 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Where a found creature is shown.
+/// Marks where a found creature is shown.
 /// </summary>
-public class FoundPlace : MonoBehaviour { }
+public class FoundPlace : MonoBehaviour
+{
+}
