@@ -158,7 +158,7 @@ public abstract class GameHost : IDisposable
     {
         for (float t = 0f; t < pSeconds && !pCondition(); t += FRAME)
         {
-            Thread.Sleep(2);
+            Thread.Sleep(10);
             EngineHost.Step(FRAME);
         }
     }
@@ -175,10 +175,24 @@ public abstract class GameHost : IDisposable
         EngineHost.Step(FRAME);
     }
 
+    /// <summary>Where the target is on the screen: a view's element is seen through the view's camera.</summary>
+    protected static Vector3 ScreenPoint(Component pTarget)
+    {
+        for (var parent = pTarget.transform; parent != null; parent = parent.parent)
+        {
+            var view = parent.GetComponent<View>();
+            if (view != null)
+            {
+                return pTarget.transform.position - view.camera.transform.position;
+            }
+        }
+        return pTarget.transform.position;
+    }
+
     protected void Tap(Component pTarget)
     {
-        Press(pTarget.transform.position);
-        Release(pTarget.transform.position);
+        Press(ScreenPoint(pTarget));
+        Release(ScreenPoint(pTarget));
     }
 
     protected void Drag(Vector3 pFrom, Vector3 pTo, int pSteps = 10)

@@ -231,12 +231,10 @@ public class RoomsS01ToS03Tests : GameHost
     [Fact]
     public void S03R01PoppingNineBubblesOverFrankCleansHimAndCompletes()
     {
-        var world = new Vector3(100f, 0f, 0f);
         roomContent = room =>
         {
-            Add<Camera>(room, "DefaultCamera", world);
-            Add<BoxCollider2D>(room, "Content/FrankGRP", world + new Vector3(0f, 2f, 0f)).size = new Vector2(10f, 10f);
-            Add<Transform>(room, "Content/SpongeGRP", world + new Vector3(0f, -3f, 0f));
+            Add<BoxCollider2D>(room, "Content/FrankGRP", new Vector3(0f, 2f, 0f)).size = new Vector2(10f, 10f);
+            Add<Transform>(room, "Content/SpongeGRP", new Vector3(0f, -3f, 0f));
         };
         EnterReadyRoom("Room-S03R01");
         var dirt = Find<ParticleSystem>("DirtParticles");
@@ -250,8 +248,7 @@ public class RoomsS01ToS03Tests : GameHost
                 Run(FRAME);
                 bubble = Room.GetComponentsInChildren<BubblePopController>().FirstOrDefault(b => b.collider2D.enabled);
             }
-            Press(bubble.transform.position - world);
-            Release(bubble.transform.position - world);
+            Tap(bubble);
         }
 
         Assert.True(IsCompleted);

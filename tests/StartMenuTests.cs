@@ -154,7 +154,7 @@ public class StartMenuTests : GameHost
     public void DraggingTheScrollAreaScrollsWithoutClickingTheButtonUnderThePress()
     {
         BootWithContent();
-        var from = StartMenu.dynamicContentButton.transform.position;
+        var from = ScreenPoint(StartMenu.dynamicContentButton);
 
         Drag(from, from + new Vector3(0f, 3f, 0f));
 

@@ -188,7 +188,7 @@ public class RoomS07R01 : BaseRoom
         franks.ForEach(x =>
         {
             x.StopCharacter();
-            x.gameObject.GetOrAddComponent<tk2dUIItem>().OnClickUIItem -= HandleOnClickAFrank;
+            franks[0].transform.parent.GetComponent<SwipeHoverController>().onHover -= HandleOnClickAFrank;
         });
 
         characterButton.OnClick -= HandleOnClick;

@@ -12,6 +12,9 @@ public class ViewManager : MonoBehaviour
         AddView<ViewRoomDialogue>();
         AddView<ViewRoomNavigation>();
         AddView<ViewStartMenu>();
+
+        // The views stand apart from the rooms; each view's camera looks at it.
+        transform.position = new Vector3(1000f, 0f, 0f);
     }
 
     private void AddView<T>() where T : View
@@ -41,14 +44,11 @@ public class ViewManager : MonoBehaviour
     /// </summary>
     public bool IsOverView(Vector3 pScreenPoint)
     {
-        foreach (var hit in Physics2D.OverlapPointAll(pScreenPoint))
+        foreach (var view in GetComponentsInChildren<View>())
         {
-            for (var parent = hit.transform; parent != null; parent = parent.parent)
+            if (Physics2D.OverlapPoint(view.camera.ScreenToWorldPoint(pScreenPoint)) != null)
             {
-                if (parent == transform)
-                {
-                    return true;
-                }
+                return true;
             }
         }
         return false;

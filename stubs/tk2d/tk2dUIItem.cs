@@ -1,5 +1,6 @@
-// Stand-in for 2D Toolkit's tk2dUIItem and its UI manager: each frame the pointer (mouse button 0)
-// is hit-tested against the BoxCollider2Ds of active items, nearest z first. Press gives OnDown;
+// Stand-in for 2D Toolkit's tk2dUIItem and its UI manager: each frame the pointer (mouse button 0),
+// as it is and through each active camera, is hit-tested against the BoxCollider2Ds of active
+// items, nearest z first. Press gives OnDown;
 // release gives OnRelease and, if still over the item and not Exit()ed, OnClick. An item that
 // registers presses from children gets the press and release of the items below it too, after them.
 // Not tk2d's code.
@@ -41,15 +42,18 @@ public class tk2dUIItem : MonoBehaviour
         }
     }
 
-    private bool Hits(Vector2 point)
+    private bool Hits(List<Vector2> points)
     {
         var box = GetComponent<BoxCollider2D>();
-        return enabled && gameObject.activeInHierarchy && box != null && box.enabled && box.OverlapPoint(point);
+        return enabled && gameObject.activeInHierarchy && box != null && box.enabled && points.Any(box.OverlapPoint);
     }
 
     private static void ProcessInput()
     {
-        Vector2 point = Input.mousePosition;
+        var point = new List<Vector2> { Input.mousePosition };
+        point.AddRange(Engine.sceneObjects.Where(g => !g.IsGone && g.activeInHierarchy)
+            .SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled)
+            .Select(c => (Vector2)c.ScreenToWorldPoint(Input.mousePosition)));
         if (Input.GetMouseButtonDown(0))
         {
             pressed.Clear();
