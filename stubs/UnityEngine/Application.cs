@@ -74,11 +74,6 @@ namespace UnityEngine
             EngineHost.Print("Warning", Convert.ToString(message));
         }
 
-        public static void LogError(object message)
-        {
-            EngineHost.Print("Error", Convert.ToString(message));
-        }
-
         public static void LogException(Exception exception)
         {
             EngineHost.Print("Error", exception.ToString());

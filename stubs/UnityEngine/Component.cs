@@ -104,10 +104,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.coroutines.RemoveAll(c => c.owner == this);
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -144,11 +140,6 @@ namespace UnityEngine
             get { return _parent == null ? this : _parent.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public void SetParent(Transform pParent)
         {
             var worldPosition = position;
@@ -167,11 +158,6 @@ namespace UnityEngine
             {
                 Engine.ActivationChanged(gameObject, !was);
             }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public Transform Find(string name)

@@ -396,7 +396,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), true);
+                    bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), true);
                     if (serialized && !typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly)
                     {
                         field.SetValue(target, Remap(field.GetValue(source), map));

@@ -222,13 +222,7 @@ namespace UnityEngine
 
     public sealed class Random
     {
-        private static System.Random random = new System.Random();
-
-        /// <summary>Unity 4's seed setter: restarts the sequence.</summary>
-        public static int seed
-        {
-            set { random = new System.Random(value); }
-        }
+        private static readonly System.Random random = new System.Random();
 
         public static float value
         {

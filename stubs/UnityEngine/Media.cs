@@ -91,11 +91,6 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            return parameters.TryGetValue(name, out var value) && value is float f ? f : 0f;
-        }
-
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;
@@ -149,7 +144,6 @@ namespace UnityEngine
     public class Material : Object
     {
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
         public Shader shader;
         public Texture2D mainTexture;
@@ -164,15 +158,6 @@ namespace UnityEngine
             return colors.TryGetValue(propertyName, out var color) ? color : Color.white;
         }
 
-        public void SetTextureOffset(string propertyName, Vector2 offset)
-        {
-            offsets[propertyName] = offset;
-        }
-
-        public Vector2 GetTextureOffset(string propertyName)
-        {
-            return offsets.TryGetValue(propertyName, out var offset) ? offset : Vector2.zero;
-        }
     }
 
     public class Renderer : Component

@@ -8,12 +8,9 @@ public class tk2dTextMesh : MonoBehaviour
 
     public tk2dFontData font { get; set; }
 
-    /// <summary>The text and font that the last Commit showed.</summary>
-    public string committedText { get; private set; }
-
+    /// <summary>There is no mesh to rebuild.</summary>
     public void Commit()
     {
-        committedText = text;
     }
 }
 
