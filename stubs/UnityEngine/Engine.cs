@@ -154,7 +154,14 @@ namespace UnityEngine
             Time.time += deltaTime;
             Time.frameCount++;
             Input.BeginFrame();
-            BeforeUpdate?.Invoke();
+            try
+            {
+                BeforeUpdate?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
 
             var behaviours = LiveBehaviours();
             foreach (var behaviour in behaviours.Where(b => !b.started))
