@@ -28,6 +28,7 @@ public abstract class GameHost : IDisposable
         Application.internetReachability = NetworkReachability.NotReachable;
         Hello.Audio.Music.Mute = false;
         Hello.Audio.Effects.Mute = false;
+        AudioListener.volume = 1f;
         onLog = (kind, message) => log.Add(kind + ": " + message);
         EngineHost.LogReceived += onLog;
         EngineHost.SceneBuilder = BuildScene;

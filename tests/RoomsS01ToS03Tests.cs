@@ -74,18 +74,24 @@ public class RoomsS01ToS03Tests : GameHost
         Assert.Same(target, S01R01Target);
     }
 
-    [Fact]
-    public void S01R02FindingAllFiveCreaturesCompletes()
+    private static readonly string[] Creatures = { "Olivia", "Frank", "Jen", "Tina", "Wally" };
+
+    private void EnterS01R02()
     {
-        var names = new[] { "Olivia", "Frank", "Jen", "Tina", "Wally" };
         roomContent = room =>
         {
-            Row(room, "Buttons/", names, -4f);
+            Row(room, "Buttons/", Creatures, -4f);
             Add<FoundPlace>(room, "Content/Found-Position", new Vector3(0f, 4f, 0f));
         };
         EnterReadyRoom("Room-S01R02");
+    }
 
-        foreach (var name in names)
+    [Fact]
+    public void S01R02FindingAllFiveCreaturesCompletes()
+    {
+        EnterS01R02();
+
+        foreach (var name in Creatures)
         {
             Tap(Find<SimpleButton>("Buttons/" + name));
         }
@@ -95,6 +101,20 @@ public class RoomsS01ToS03Tests : GameHost
         Assert.False(IsCompleted);
         Run(0.2f);
         Assert.True(IsCompleted);
+    }
+
+    [Fact]
+    public void S01R02FindingOneCreatureFiveTimesDoesNotComplete()
+    {
+        EnterS01R02();
+
+        for (int i = 0; i < Creatures.Length; i++)
+        {
+            Tap(Find<SimpleButton>("Buttons/Olivia"));
+        }
+        Run(1.1f);
+
+        Assert.False(IsCompleted);
     }
 
     [Fact]

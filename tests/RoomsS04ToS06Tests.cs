@@ -109,6 +109,32 @@ public class RoomsS04ToS06Tests : GameHost
         Assert.Equal(Left, Room.transform.Find("Content/Items/Hat").position);
     }
 
+    [Fact]
+    public void S05R01ADropPlaysTheDropSoundAndTheLastDropTheCompleteSound()
+    {
+        EnterTinaWithItems();
+        var room = (RoomS05R01)Room;
+        room.SfxTinaDropItem = Sound("drop");
+        room.SfxTinaComplete = Sound("complete");
+
+        Drag(Left, Top);
+        Assert.Equal(new[] { "drop" }, Played("drop", "complete"));
+        Drag(Right, Top);
+        Assert.Equal(new[] { "drop", "complete" }, Played("drop", "complete"));
+    }
+
+    private static AudioSetting Sound(string pClip)
+    {
+        var sound = ScriptableObject.CreateInstance<AudioSetting>();
+        sound.clips = new[] { new AudioClip { name = pClip } };
+        return sound;
+    }
+
+    private static string[] Played(params string[] pClips)
+    {
+        return Hello.Audio.Effects.Sources.Where(s => s.clip != null && pClips.Contains(s.clip.name)).Select(s => s.clip.name).ToArray();
+    }
+
     private void EnterTinaWithItems()
     {
         roomContent = room =>

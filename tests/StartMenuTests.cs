@@ -68,6 +68,8 @@ public class StartMenuTests : GameHost
         Tap(buttons.Single(b => b.language == "danish"));
 
         Assert.Equal("danish", Globalizer.CurrentLanguage);
+        Assert.Equal(LanguageSelectButton.State.SELECTED, buttons.Single(b => b.language == "danish").state);
+        Assert.Equal(LanguageSelectButton.State.UNSELECTED, buttons.Single(b => b.language == "english").state);
         Assert.Equal("Trommen", menu.storyButtons[0].GetComponentInChildren<tk2dTextMesh>().text);
         Assert.Equal("Bedtime", menu.storyButtons[1].GetComponentInChildren<tk2dTextMesh>().text);
         Assert.Equal("Story-3-Title", menu.storyButtons[2].GetComponentInChildren<tk2dTextMesh>().text);
@@ -78,6 +80,40 @@ public class StartMenuTests : GameHost
         Boot();
         Assert.Equal("danish", Globalizer.CurrentLanguage);
         Assert.Contains("Log: Fetched language from player prefs: \"danish\"", log);
+    }
+
+    [Fact]
+    public void StoryThatTheNewLanguageLocksIsLockedAfterTheSwitch()
+    {
+        Serve("{ \"english\": { \"dynamic_content_url\": \"\", \"dynamic_content_image\": \"\", \"unlock_story_dates\": \"0,2999-01-01\" },"
+            + " \"swedish\": { \"dynamic_content_url\": \"\", \"dynamic_content_image\": \"\", \"unlock_story_dates\": \"0,0\" } }");
+        PlayerPrefs.SetString(Globalizer.defaultLanguageKey, "swedish");
+        Application.LoadLevel("BootScene");
+        RunUntil(() => StartMenu.session.dynamicContentData.isLoaded);
+        Run(0.1f);
+        var story2 = StartMenu.storyButtons[1];
+        Assert.Equal(StoryButton.StoryButtonState.UNLOCKED, story2.state);
+
+        Tap(StartMenu.GetComponentsInChildren<LanguageSelectButton>().Single(b => b.language == "english"));
+        Tap(story2);
+
+        Assert.Null(Room);
+        Assert.Equal(StoryButton.StoryButtonState.LOCKED, story2.state);
+    }
+
+    [Fact]
+    public void LanguageAndMuteRowsTakeTheTapsOverScrolledStoryButtons()
+    {
+        Boot();
+        var menu = StartMenu;
+        menu.scrollableArea.Value = 0.4f;
+        Tap(menu.GetComponentsInChildren<LanguageSelectButton>().Single(b => b.language == "finnish"));
+        menu.scrollableArea.Value = 0.4f;
+        Tap(menu.GetComponentsInChildren<MuteButton>().Single(b => b.channelEnum == MuteButton.Channels.MUSIC));
+
+        Assert.Null(Room);
+        Assert.Equal("finnish", Globalizer.CurrentLanguage);
+        Assert.True(Hello.Audio.Music.Mute);
     }
 
     [Fact]

@@ -58,6 +58,7 @@ public class StoryTests : GameHost
         var dialogue = Views.GetView<ViewRoomDialogue>();
         var box = dialogue.transform.Find("Box");
         var text = box.GetComponentInChildren<tk2dTextMesh>();
+        Assert.Same(Globalizer.CurrentFontNormal.data, text.font);
 
         foreach (var part in new[] { "Story-10.1-1", "Story-10.1-2", "Story-10.1-3" })
         {
@@ -71,6 +72,19 @@ public class StoryTests : GameHost
         Assert.False(Room.isReading);
         Run(1f);
         Assert.True(IsReady(Room));
+    }
+
+    [Fact]
+    public void FirstVisitRaisesTheListenerVolumeFromAFifthBackToWhatItWas()
+    {
+        AudioListener.volume = 0.8f;
+        Boot();
+        Tap(StartMenu.storyButtons[9]);
+        Run(0.5f);
+        Assert.InRange(AudioListener.volume, 0.2f, 0.7f);
+        Run(0.6f);
+
+        Assert.Equal(0.8f, AudioListener.volume, 0.001f);
     }
 
     [Fact]

@@ -39,6 +39,7 @@ public class ApplicationRunner : MonoBehaviour
             button.onClick = OnClickStory;
         }
 
+        _views.GetView<ViewRoomDialogue>().UpdateFont();
         _navigation = _views.GetView<ViewRoomNavigation>();
         _navigation.nextButton.onClick = pButton => LeaveRoom(_room.info.Next());
         _navigation.homeButton.onClick = pButton => LeaveRoom(null);
@@ -77,7 +78,7 @@ public class ApplicationRunner : MonoBehaviour
     private void OnClickStory(Button pButton)
     {
         var button = (StoryButton)pButton;
-        if (button.state == StoryButton.StoryButtonState.LOCKED)
+        if (_session.roomsDatabase.CheckStoryLocked(button.storyID))
         {
             return;
         }

@@ -112,7 +112,7 @@ public abstract class BaseRoom : ValidatableMonoBehaviour
         {
             var chain = gameObject.AddComponent<ChainReactionRunner>().chain;
 
-            chain.Add(new ChainReactionLerpEvent<float>(AudioListener.volume, 0.2f, 1f, Mathf.Lerp, (pVolume) => AudioListener.volume = pVolume));
+            chain.Add(new ChainReactionLerpEvent<float>(0.2f, AudioListener.volume, 1f, Mathf.Lerp, (pVolume) => AudioListener.volume = pVolume));
             chain.WaitUntil(() => session.viewManager.GetView<ViewRoomDialogue>().state == View.State.HIDING);
             chain.AddAction(() => SetRoomAsReady());
         }

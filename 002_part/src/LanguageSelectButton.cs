@@ -128,6 +128,9 @@ public class LanguageSelectButton : Button
 
 		// Wait until new dynamic content is done loading, and then update the dynamic content button
 		_startMenu.dynamicContentLoaderChain.Clear();
+		// The story buttons show the new language's locks once they are applied.
+		_startMenu.dynamicContentLoaderChain.WaitUntil(() => { return _startMenu.session.dynamicContentData.isLoaded; } );
+		_startMenu.dynamicContentLoaderChain.AddAction(() => { _startMenu.UpdateLockedStoryButtons(_startMenu.session); } );
 		// Waits for a loaded texture; if the new language has no image, the chain waits
 		// indefinitely and the button stays hidden.
 		_startMenu.dynamicContentLoaderChain.WaitUntil(() => { return _startMenu.session.dynamicContentData.HasContent(); } );

@@ -46,9 +46,9 @@ public class RoomS01R02 : BaseRoom {
 
     public override void EnterRoom()
     {
-        // The goal waits on _creaturesFound, then completes after a further 1 second of objective
-        // time.
-        this._objectiveChecker.WaitUntil(IsAllCreaturesFound);
+        // The goal waits until every creature has been found, then completes after a further 1
+        // second of objective time.
+        this._objectiveChecker.WaitUntil(HasFoundAllCreatures);
         this._objectiveChecker.AddDelay(1f);
         this._objectiveChecker.AddAction(CompleteObjectives);
 
@@ -89,7 +89,7 @@ public class RoomS01R02 : BaseRoom {
         }
 
         this._currentCreature = pCreature;
-        // Counts every find, a repeated one included. hasFound records each creature only once.
+        // Counts every find, a repeated one included; the goal reads hasFound, one entry a creature.
         this._creaturesFound += 1;
         pCreature.Show(this._creatureFoundPosition.transform.position);
 

@@ -157,8 +157,8 @@ public class RoomS03R01 : BaseRoom
 
 		if (releaseBubbles < Time.time)
 		{
-			// With int arguments Random.Range returns 1, so bubbles come once a second.
-			releaseBubbles = Time.time + Random.Range(1, 2);
+			// The next bubbles come after 1 to 2 seconds.
+			releaseBubbles = Time.time + Random.Range(1f, 2f);
 			ReleaseBubbles(spongeButton);
 		}
 

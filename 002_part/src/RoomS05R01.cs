@@ -95,15 +95,15 @@ public class RoomS05R01 : BaseRoom
         // draggables; a re-dropped item is not counted twice because of the Contains check above.
         if (!isCompleted && itemsOnTina.Count == dragElements.Length)
         {
-            if (SfxTinaDropItem != null)
-                SfxTinaDropItem.Play(0, 1);
+            if (SfxTinaComplete != null)
+                SfxTinaComplete.Play(0, 1);
 
             CompleteObjectives();
         }
         else
         {
-            if (SfxTinaComplete != null)
-                SfxTinaComplete.Play(0, 1);
+            if (SfxTinaDropItem != null)
+                SfxTinaDropItem.Play(0, 1);
         }
     }
 

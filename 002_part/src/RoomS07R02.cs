@@ -198,8 +198,8 @@ public class RoomS07R02 : BaseRoom
 
         if (bubbleAt < Time.time)
         {
-            // Integer Range: the next bubble comes after exactly one second.
-            bubbleAt = Time.time + UnityEngine.Random.Range(1, 2);
+            // The next bubble comes after 1 to 2 seconds.
+            bubbleAt = Time.time + UnityEngine.Random.Range(1f, 2f);
             ReleaseBubble();
         }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start menu: a story button for each story in a scroll area with the dynamic content button,
-/// a button for each supported language and the mute buttons.
+/// a button for each supported language and the mute buttons, in rows in front of the scroll area.
 /// </summary>
 public class ViewStartMenu : View
 {
@@ -50,7 +50,8 @@ public class ViewStartMenu : View
             var language = SupportedLanguages.languages[i];
             var button = GetElement<LanguageSelectButton>("Languages/" + language);
             button.language = language;
-            button.transform.localPosition = new Vector3(2f * i - 10f, 8f, 0f);
+            button.onClick = OnClickLanguage;
+            button.transform.localPosition = new Vector3(2f * i - 10f, 8f, -1f);
         }
 
         AddMuteButton("Music", MuteButton.Channels.MUSIC, 7f);
@@ -64,7 +65,23 @@ public class ViewStartMenu : View
         GetElement<MeshRenderer>("Mute/" + pName + "/unmuted");
         var button = GetElement<MuteButton>("Mute/" + pName);
         button.channelEnum = pChannel;
-        button.transform.localPosition = new Vector3(pX, 8f, 0f);
+        button.transform.localPosition = new Vector3(pX, 8f, -1f);
+    }
+
+    /// <summary>
+    /// The tapped language's button becomes selected and the one that was selected unselected.
+    /// </summary>
+    private void OnClickLanguage(Button pButton)
+    {
+        var language = ((LanguageSelectButton)pButton).language;
+        if (!SupportedLanguages.IsSupported(language))
+        {
+            return;
+        }
+        foreach (var button in GetComponentsInChildren<LanguageSelectButton>())
+        {
+            button.SetState(button.language == language ? LanguageSelectButton.State.SELECTED : LanguageSelectButton.State.UNSELECTED);
+        }
     }
 
     private void Update()

@@ -16,10 +16,14 @@ public static class Program
         float seconds = float.PositiveInfinity;
         foreach (var arg in pArgs)
         {
-            if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+            float value;
+            if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                seconds = value;
+            }
+            else
             {
                 scene = arg;
-                seconds = float.PositiveInfinity;
             }
         }
 
