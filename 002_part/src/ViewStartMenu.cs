@@ -73,14 +73,9 @@ public class ViewStartMenu : View
     /// </summary>
     private void OnClickLanguage(Button pButton)
     {
-        var language = ((LanguageSelectButton)pButton).language;
-        if (!SupportedLanguages.IsSupported(language))
-        {
-            return;
-        }
         foreach (var button in GetComponentsInChildren<LanguageSelectButton>())
         {
-            button.SetState(button.language == language ? LanguageSelectButton.State.SELECTED : LanguageSelectButton.State.UNSELECTED);
+            button.SetState(button == pButton ? LanguageSelectButton.State.SELECTED : LanguageSelectButton.State.UNSELECTED);
         }
     }
 
