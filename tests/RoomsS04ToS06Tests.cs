@@ -77,6 +77,12 @@ public class RoomsS04ToS06Tests : GameHost
         Drag(Left, Top);
         Assert.True(IsCompleted);
         Assert.Equal(red, jen.uvOffset);
+
+        var music = Hello.Audio.Effects.Sources.Single(pSource => pSource.loop);
+        Assert.True(music.isPlaying);
+        Tap(Views.GetView<ViewRoomNavigation>().homeButton);
+        Run(1.1f);
+        Assert.False(music.isPlaying);
     }
 
     private static void Orb(Transform pRoom, string pPath, Vector3 pPosition, Vector2 pOffset)

@@ -147,6 +147,11 @@ public class StartMenuTests : GameHost
         Tap(music);
         Assert.False(Hello.Audio.Music.Mute);
         Assert.Equal((false, true), (muted.enabled, unmuted.enabled));
+
+        Hello.Audio.Music.Mute = true;
+        Tap(music);
+        Assert.False(Hello.Audio.Music.Mute);
+        Assert.Equal((false, true), (muted.enabled, unmuted.enabled));
     }
 
     [Fact]
@@ -159,9 +164,9 @@ public class StartMenuTests : GameHost
         Assert.Equal(View.State.SHOWING, ageCheck.state);
         Assert.Equal("https://shop.example/", ageCheck.URL);
         EngineHost.SetTouches(Finger(1, TouchPhase.Stationary), Finger(2, TouchPhase.Stationary), Finger(3, TouchPhase.Stationary));
-        Run(2f);
+        Run(2.9f);
         Assert.DoesNotContain(log, l => l.StartsWith("OpenURL"));
-        Run(1f);
+        Run(0.2f);
 
         Assert.Contains("OpenURL: https://shop.example/", log);
         Assert.Equal(View.State.HIDING, ageCheck.state);

@@ -107,7 +107,7 @@ public class AgeVerificationButton : Button
 		if (t < 0) t = 0;
 		timerText.text = string.Format("{0}", t);
 
-		if (t == 0 && onVerified != null)
+		if (isExactAmountOfFingersPressed && curTime >= timeUntilAction && onVerified != null)
 		{
 			Hide();
 			onVerified();

@@ -86,14 +86,16 @@ public class DynamicContentData
 		if (!string.IsNullOrEmpty(dynamicContentImageUrl))
 		{
 			// Load texture from provided URL
-			www = new WWW(dynamicContentImageUrl);
+			// Kept in a local too, so a later ClearContent or SetContent cannot swap the request
+			// this coroutine waits on.
+			WWW request = www = new WWW(dynamicContentImageUrl);
 
 			float startFetchingTime = Time.time;
 			float timeout = 10f;
 
 			// Gives up after 10 seconds of game time; the texture then stays null and HasContent
 			// reports false.
-			while (!www.isDone && (Time.time - startFetchingTime <= timeout))
+			while (!request.isDone && (Time.time - startFetchingTime <= timeout))
 			{
 				yield return null;
 			}
@@ -102,14 +104,15 @@ public class DynamicContentData
 			{
 				Debug.LogWarning("When fetching dynamic content texture from URL \"" + dynamicContentImageUrl + "\": got timeout after " + timeout + " seconds.");
 			}
-			else if (String.IsNullOrEmpty(www.error))
+			else if (String.IsNullOrEmpty(request.error))
 			{
-				texture = www.texture;
+				texture = request.texture;
 			}
 			else
 			{
-				Debug.LogWarning("When fetching dynamic content texture from URL \"" + dynamicContentImageUrl + "\": " + www.error);
+				Debug.LogWarning("When fetching dynamic content texture from URL \"" + dynamicContentImageUrl + "\": " + request.error);
 			}
+			request.Dispose();
 		}
 
 		isLoaded = true;

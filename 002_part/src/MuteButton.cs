@@ -87,8 +87,9 @@ public class MuteButton : Button
 
 	private void ToggleMuted()
 	{
-		// Toggles from the channel's actual flag rather than the button's state, so a button
-		// brought out of step by something else resyncs on the next click.
+		// Toggles from the channel's actual flag rather than the button's state; a button brought
+		// out of step by something else is first brought back in step.
+		UpdateState();
 		if (channel.Mute)
 		{
 			SetState(State.UNMUTED);

@@ -57,18 +57,20 @@ public class RoomS04R03 : BaseRoom
 			colorButton.onClick = (ChangeColorButton pButton) => { _creature.Change(pButton.uvOffset); };
 		}
 
-		// The music loops from entry. The source is not kept here.
-		AudioSource source = SfxJenMusic.Play(Hello.Audio.Effects, 0, 1);
-		source.loop = true;
+		// The music loops from entry until the room is left.
+		_music = SfxJenMusic.Play(Hello.Audio.Effects, 0, 1);
+		_music.loop = true;
 
 		ResumeRoom();
 	}
 	public AudioSetting SfxJenMusic;
+	private AudioSource _music;
 	public override void LeaveRoom()
 	{
 
 		PauseRoom();
 		_creature.StopCharacter();
+		_music.Stop();
 	}
 
 	protected override void Update()

@@ -114,8 +114,7 @@ public class RoomS07R03 : BaseRoom
         {
             x.StartCharacter();
             x.GetOrAddComponent<MoveS01R01>().DisappearBelowScene(false);
-            // Added with += on every entry and never removed here, so each re-entry adds another
-            // handler.
+            // Added with += on every entry and removed again in LeaveRoom.
             x.GetComponent<SimpleButton>().onClick += OnClickFranks;
         });
         // Assigned with = so repeated entries replace rather than stack this handler.
@@ -172,6 +171,7 @@ public class RoomS07R03 : BaseRoom
     {
         PauseRoom();
         _creature.StopCharacter();
+        _franks.ForEach((x) => { x.GetComponent<SimpleButton>().onClick -= OnClickFranks; });
     }
 
     private void OnDropSuccess(DragElement pDragElement,DropElement pDropElement)

@@ -20,6 +20,13 @@ public class RoomS09R02 : BaseRoom
     /// </summary>
     private Dictionary<SitByTableController, bool> satDownCharacters;
 
+    /// <summary>
+    /// The handlers added to each character button on entry, kept so that leaving removes them.
+    /// </summary>
+    private System.Action[] clickHandlers;
+    private System.Action[] releaseHandlers;
+    private System.Action[] downHandlers;
+
     protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler)
     {
         base.OnValidateComponent(pResultHandler);
@@ -66,14 +73,20 @@ public class RoomS09R02 : BaseRoom
     {
         // Rebuilt on each entry so Add does not throw on duplicate keys.
         satDownCharacters = new Dictionary<SitByTableController, bool>();
+        clickHandlers = new System.Action[characters.Length];
+        releaseHandlers = new System.Action[characters.Length];
+        downHandlers = new System.Action[characters.Length];
         for (int i = 0; i < characters.Length; i++)
         {
             // Copy of i so each lambda captures its own index.
             var idx = i;
 
-            this.characterButtons[i].OnClick += () => this.OnClickedCharacter(this.characters[idx]);
-            this.characterButtons[i].OnRelease += () => this.OnUpCharacter(this.characters[idx]);
-            this.characterButtons[i].OnDown += () => this.OnDownCharacter(this.characters[idx]);
+            clickHandlers[i] = () => this.OnClickedCharacter(this.characters[idx]);
+            releaseHandlers[i] = () => this.OnUpCharacter(this.characters[idx]);
+            downHandlers[i] = () => this.OnDownCharacter(this.characters[idx]);
+            this.characterButtons[i].OnClick += clickHandlers[i];
+            this.characterButtons[i].OnRelease += releaseHandlers[i];
+            this.characterButtons[i].OnDown += downHandlers[i];
 
             this.moveCharacters[i].SnapToAbove();
             this.satDownCharacters.Add(this.characters[i], false);
@@ -97,11 +110,9 @@ public class RoomS09R02 : BaseRoom
         {
             var idx = i;
 
-            // These are new lambda instances, so this removal does not match the ones added on
-            // entry.
-            this.characterButtons[i].OnClick -= () => this.OnClickedCharacter(this.characters[idx]);
-            this.characterButtons[i].OnRelease -= () => this.OnUpCharacter(this.characters[idx]);
-            this.characterButtons[i].OnDown -= () => this.OnDownCharacter(this.characters[idx]);
+            this.characterButtons[i].OnClick -= clickHandlers[idx];
+            this.characterButtons[i].OnRelease -= releaseHandlers[idx];
+            this.characterButtons[i].OnDown -= downHandlers[idx];
         }
     }
 

@@ -29,6 +29,10 @@ public class RoomS09R03 : BaseRoom
     private EdibleThing[] allEdibles;
     private Dictionary<EdibleThing, bool> collectedThings;
     private Dictionary<string, DragElement> dragElements;
+    /// <summary>
+    /// The handlers added to each character button on entry, kept so that leaving removes them.
+    /// </summary>
+    private Action[] clickHandlers;
 
     protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler)
     {
@@ -83,10 +87,12 @@ public class RoomS09R03 : BaseRoom
 
     public override void EnterRoom()
     {
+        clickHandlers = new Action[characters.Length];
         for (int i = 0; i < characters.Length; i++)
         {
             var idx = i;
-            this.characterButtons[i].OnClick += () => this.OnClickedCharacter(characters[idx]);
+            clickHandlers[i] = () => this.OnClickedCharacter(characters[idx]);
+            this.characterButtons[i].OnClick += clickHandlers[i];
             this.moveCharacters[i].SnapToAbove();
                 this.dropTargets[i].onDropElement = OnDropElement;
         }
@@ -116,7 +122,7 @@ public class RoomS09R03 : BaseRoom
         for (int i = 0; i < characters.Length; i++)
         {
             this.dropTargets[i].onDropElement = null;
-            this.characterButtons[i].OnClick -= () => this.OnClickedCharacter(characters[i]);
+            this.characterButtons[i].OnClick -= clickHandlers[i];
         }
         this.dragElements.ForEachValue((x) => { x.DroppedOnNothing = null; });
     }
