@@ -1,6 +1,4 @@
 using UnityEngine;
-using Hello.Core;
-using Hello.Controls;
 using Hello.Validation;
 
 public class AudioDatabase : ValidatableScriptableObject

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Hello.Controls;
-using Hello.Core;
-using Hello.Extensions;
 using Hello.Validation;
 
 public class EffectAttribute : GameAttribute

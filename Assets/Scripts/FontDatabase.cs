@@ -1,7 +1,5 @@
 using UnityEngine;
-using Hello.Controls;
 using Hello;
-using Hello.Core;
 
 /// <summary>
 /// One asset per language, pairing the language with its normal and large tk2d fonts.

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using Hello;
-using Hello.Core;
-using Hello.Utils;
-using Hello.Controls;
 using Hello.Validation;
 
 public class GlobalizerText : ValidatableMonoBehaviour

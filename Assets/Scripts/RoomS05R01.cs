@@ -5,10 +5,6 @@ using Hello;
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Feeding scene: the goal completes once every draggable item has been dropped onto the character
 /// at least once without being dropped back onto nothing.

@@ -3,10 +3,6 @@ using Hello;
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Singing scene: the third tap on the character completes the goal, while the music loops until
 /// the fade on leaving.

@@ -1,10 +1,6 @@
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Tapping scene with no goal check here; the tap velocity component needs the session view manager
 /// before input reaches it.

@@ -2,10 +2,6 @@ using System;
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Reuses the feeding room with a fixed food order and a character that starts by refusing food.
 /// </summary>

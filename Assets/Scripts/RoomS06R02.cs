@@ -1,10 +1,6 @@
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Sneeze scene: the goal completes once the character has sneezed at least once and every snot
 /// place is clean.

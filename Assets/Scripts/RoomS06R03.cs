@@ -1,10 +1,6 @@
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Pitch scene with no goal check here; the swipe pitch component must get the view manager on
 /// entry.

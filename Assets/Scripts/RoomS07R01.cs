@@ -3,10 +3,6 @@ using Hello;
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Ink scene: the character hiccups ink on the friends on a timer or when tapped, and the goal
 /// completes once no friend is left sad.

@@ -4,10 +4,6 @@ using Hello.Collections;
 using Hello.Validation;
 using UnityEngine;
 
-using Bratetec.Networking;
-using HelloUtilities;
-using GeneratedTypes;
-
 /// <summary>
 /// Bubble scene: popping bubbles startles the character, and the third startle in a hiccup run
 /// stops the hiccups and completes the goal.

@@ -1,10 +1,7 @@
 using System;
 using RenvaTra.ChainReaction;
 using Hello;
-using Hello.Animation;
-using Hello.TextureAtlas;
 using Hello.Validation;
-using Hello.Yield;
 using UnityEngine;
 
 /// <summary>

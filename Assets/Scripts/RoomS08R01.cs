@@ -1,7 +1,5 @@
 using Hello;
-using Hello.Yield;
 using UnityEngine;
-
 
 /// <summary>
 /// Cleaning scene: both characters must be cleaned at least once to complete the room.

@@ -1,5 +1,4 @@
 using Hello;
-using Hello.Yield;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Hello;
 using Hello.Collections;
-using Hello.Yield;
 using RenvaTra.ChainReaction;
 using UnityEngine;
 

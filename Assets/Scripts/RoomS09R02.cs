@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hello.Yield;
 using Hello.Collections;
 using RenvaTra.ChainReaction;
 using UnityEngine;

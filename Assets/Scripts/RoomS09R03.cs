@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RenvaTra.ChainReaction;
 using Hello;
 using Hello.Collections;
-using Hello.Yield;
 using UnityEngine;
 
 /// <summary>

@@ -2,9 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Hello;
-using Hello.Controls;
-using Hello.Core;
-using Hello.Utils;
 using Hello.Validation;
 
 public class RoomsDatabase : ScriptableObject
