@@ -22,10 +22,10 @@ public class LanguageSettings
     /// language, then DEFAULT_LANGUAGE. The result is saved, so the next launch starts from the
     /// saved choice.
     /// </summary>
-    public void LoadLanguage(string pDefaultLanguage)
+    public void LoadLanguage(string pLanguageOverride)
     {
         // Language given by argument
-        string language = pDefaultLanguage;
+        string language = pLanguageOverride;
 
         // An argument only has to be non-empty and not "NO_LANGUAGE" to be used. It is not checked
         // against the supported list.
@@ -43,7 +43,7 @@ public class LanguageSettings
 
                 Debug.Log(string.Format("System language: \"{0}\"", language));
 
-                if (language.Equals("NO_LANGUAGE") || !SupportedLanguages.IsSupported(language))
+                if (language.Equals(SupportedLanguages.Unknown) || !SupportedLanguages.IsSupported(language))
                 {
                     // Default language
                     language = LanguageSettings.DEFAULT_LANGUAGE;

@@ -37,7 +37,7 @@ public class RoomInfo
         RoomInfo next = new RoomInfo();
 
         // A story has three rooms; after room 3, Next returns null.
-        if (roomID < 3)
+        if (roomID < RoomsDatabase.ROOMS)
         {
             next.Create(storyID, roomID + 1);
         }
