@@ -59,9 +59,7 @@ public class DynamicContentLoader : MonoBehaviour
 	{
 		startLoadingTime = Time.time;
 
-		string settingsURL = SETTINGS_URL;
-
-		if (string.IsNullOrEmpty(settingsURL) || (Application.internetReachability == NetworkReachability.NotReachable))
+		if (string.IsNullOrEmpty(SETTINGS_URL) || (Application.internetReachability == NetworkReachability.NotReachable))
 		{
 			// Offline, the defaults overwrite the cache immediately, without waiting for the
 			// timeout.
@@ -69,7 +67,7 @@ public class DynamicContentLoader : MonoBehaviour
 			return;
 		}
 
-		www = new WWW(settingsURL);
+		www = new WWW(SETTINGS_URL);
 	}
 
 	private void LoadDefaultSettings()

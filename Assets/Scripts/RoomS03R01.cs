@@ -11,7 +11,7 @@ public class RoomS03R01 : BaseRoom
 	private Camera mainCamera;
 	private Button spongeButton;
 
-	private float releaseBubbles;
+	private float releaseBubblesAt;
 
 	private YesNoController frank;
 	
@@ -30,7 +30,7 @@ public class RoomS03R01 : BaseRoom
 		dirtParticles = GetElement<ParticleSystem>("*/DirtParticles");
 
 		// MaxValue keeps Update from releasing bubbles until EnterRoom arms the timer.
-		releaseBubbles = float.MaxValue;
+		releaseBubblesAt = float.MaxValue;
 	}
 
 	private BubblePopController bubbleTemplate;
@@ -57,7 +57,7 @@ public class RoomS03R01 : BaseRoom
 		pool.AddPrefab(bubbleTemplate, "Bubble", SetupBubble, CleanupBubble, CreateBubble, 15);
 		
 		// The first automatic bubble comes half a second after entering.
-		releaseBubbles = Time.time + 0.5f;
+		releaseBubblesAt = Time.time + 0.5f;
 		
 		SetFrankCleanStep(0);
 		
@@ -75,8 +75,8 @@ public class RoomS03R01 : BaseRoom
 	{
 		frankCleanIndex = i;
 		// Steps 0 to 8 walk a 3x3 grid of thirds. For example, step 4 gives (0.3333, -0.3333), the
-		// middle cell. i / 3 is already integer division.
-		var offset = new Vector2(.3333f * (i % 3), -0.3333f * Mathf.RoundToInt(i / 3));
+		// middle cell.
+		var offset = new Vector2(.3333f * (i % 3), -0.3333f * (i / 3));
 		frank.SetSecondUvOffset(offset);
 	}
 
@@ -155,10 +155,10 @@ public class RoomS03R01 : BaseRoom
 			return;
 		}
 
-		if (releaseBubbles < Time.time)
+		if (releaseBubblesAt < Time.time)
 		{
 			// The next bubbles come after 1 to 2 seconds.
-			releaseBubbles = Time.time + Random.Range(1f, 2f);
+			releaseBubblesAt = Time.time + Random.Range(1f, 2f);
 			ReleaseBubbles(spongeButton);
 		}
 

@@ -13,11 +13,8 @@ public class RoomS06R01 : RoomS02R02
         names = "CheeseGRP,CarrotGRP,CandyGRP,ShrimpGRP,CakeGRP".Split(',');
         charName = "*/WallyGRP";
 
-        randomizeFoodPreferance = false;
+        randomizeFoodPreference = false;
         base.OnValidateComponent(pResultHandler);
-
-        var allEdibles = GetComponentsInChildren<EdibleThing>();
-
     }
     public override void RoomIsReady()
     {

@@ -107,11 +107,9 @@ public class RoomS09R02 : BaseRoom
         PauseRoom();
         for (int i = 0; i < characters.Length; i++)
         {
-            var idx = i;
-
-            this.characterButtons[i].OnClick -= clickHandlers[idx];
-            this.characterButtons[i].OnRelease -= releaseHandlers[idx];
-            this.characterButtons[i].OnDown -= downHandlers[idx];
+            this.characterButtons[i].OnClick -= clickHandlers[i];
+            this.characterButtons[i].OnRelease -= releaseHandlers[i];
+            this.characterButtons[i].OnDown -= downHandlers[i];
         }
     }
 
