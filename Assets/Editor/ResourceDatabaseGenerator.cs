@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class ResourceDatabaseGenerator
 {
-    public static void Generate<T, T2>(string databaseName, List<T2> attributes, Func<UnityEngine.Object, string> GetAssetPath)
+    public static void Generate<T, T2>(string databaseName, List<T2> attributes, Func<UnityEngine.Object, string> getAssetPath)
         where T : UnityEngine.Object
         where T2 : UnityEngine.Object
     {
@@ -20,7 +20,7 @@ public class ResourceDatabaseGenerator
             // Only attributes that are also of type T are collected; the rest are skipped.
             if (attribute is T)
             {
-                string path = GetAssetPath(attribute);
+                string path = getAssetPath(attribute);
                 if (!paths.Contains(path))
                 {
                     paths.Add(AssetPathToResourcePath(path));
@@ -47,13 +47,11 @@ public class ResourceDatabaseGenerator
 
     private static string GenerateFromTemplate(HashSet<string> paths, string templatePath)
     {
-        string templateText = string.Empty;
-        string stringList = string.Empty;
+        string generated = string.Empty;
 
         try
         {
-            templateText = File.ReadAllText(templatePath);
-            stringList = templateText;
+            generated = File.ReadAllText(templatePath);
         }
         catch (Exception e)
         {
@@ -61,10 +59,10 @@ public class ResourceDatabaseGenerator
         }
 
         // A missing or empty template leaves this empty, and Generate then writes no file.
-        if (!string.IsNullOrEmpty(stringList))
+        if (!string.IsNullOrEmpty(generated))
         {
-            string paths_CODE = string.Empty;
-            string myresourcelist_CODE = string.Empty;
+            string constantsCode = string.Empty;
+            string listCode = string.Empty;
 
             // HashSet order is not defined, so constants and list entries may come out in a
             // different order between runs.
@@ -74,17 +72,17 @@ public class ResourceDatabaseGenerator
 
                 string fieldName = ResourcePathToMemberName(path);
 
-                paths_CODE += string.Format("\tpublic static string {0} = \"{1}\";\n", fieldName, path);
-                myresourcelist_CODE += string.Format("\t\t\t\t\t{0},\n", fieldName);
+                constantsCode += string.Format("\tpublic static string {0} = \"{1}\";\n", fieldName, path);
+                listCode += string.Format("\t\t\t\t\t{0},\n", fieldName);
             }
 
             // Every "{constants}" and "{list}" marker in the template is replaced, not just the
             // first.
-            stringList = stringList.Replace("{constants}", paths_CODE);
-            stringList = stringList.Replace("{list}", myresourcelist_CODE);
+            generated = generated.Replace("{constants}", constantsCode);
+            generated = generated.Replace("{list}", listCode);
         }
 
-        return stringList;
+        return generated;
     }
 
     private static string ResourcePathToMemberName(string path)

@@ -103,9 +103,9 @@ public class AgeVerificationButton : Button
 		float curTime = isExactAmountOfFingersPressed ? Time.time - pressedTime : 0f;
 		// Rounds the remaining time to the nearest second, e.g. 3 - 2.4 + 0.5 = 1.1 gives 1; it
 		// reaches 0 once less than half a second remains.
-		int t = (int)(timeUntilAction - curTime + 0.5f);
-		if (t < 0) t = 0;
-		timerText.text = string.Format("{0}", t);
+		int secondsLeft = (int)(timeUntilAction - curTime + 0.5f);
+		if (secondsLeft < 0) secondsLeft = 0;
+		timerText.text = string.Format("{0}", secondsLeft);
 
 		if (isExactAmountOfFingersPressed && curTime >= timeUntilAction && onVerified != null)
 		{

@@ -27,7 +27,7 @@ public abstract class BaseRoom : ValidatableMonoBehaviour
     /// The objective clock. It advances only while the room is unpaused and not reading, so the
     /// time limit ignores paused and reading time.
     /// </summary>
-    private float objectiveCheckerTimeProvider = 0f;
+    private float objectiveCheckerTime = 0f;
 
     public abstract void EnterRoom();
 
@@ -102,7 +102,7 @@ public abstract class BaseRoom : ValidatableMonoBehaviour
     /// </summary>
     public void PrepareReadyRoom()
     {
-        _objectiveChecker.timeProvider = () => objectiveCheckerTimeProvider;
+        _objectiveChecker.timeProvider = () => objectiveCheckerTime;
 
         if (session.roomsDatabase.CheckRoomHasRun(info.storyID, info.roomID))
         {
@@ -246,7 +246,7 @@ public abstract class BaseRoom : ValidatableMonoBehaviour
         {
             if (!isReading)
             {
-                objectiveCheckerTimeProvider += Time.deltaTime;
+                objectiveCheckerTime += Time.deltaTime;
             }
 
             _objectiveChecker.Update();

@@ -32,10 +32,10 @@ public class RoomS01R03 : BaseRoom {
     {
         base.OnValidateComponent(pResultHandler);
 
-        var o = this.GetElement<ToggleMusicController>("*/Creatures/OliviaGRP");
+        var olivia = this.GetElement<ToggleMusicController>("*/Creatures/OliviaGRP");
         this._creatures = new ToggleMusicController[]
         {
-            o,
+            olivia,
             this.GetElement<ToggleMusicController>("*/Creatures/FrankGRP"),
             this.GetElement<ToggleMusicController>("*/Creatures/JenGRP"),
             this.GetElement<ToggleMusicController>("*/Creatures/TinaGRP"),
@@ -64,7 +64,7 @@ public class RoomS01R03 : BaseRoom {
         this.rightTuneParticles = GetElement<ParticleSystem>("*/RightTuneParticlesGRP/TuneParticles/TunesParticles");
 
         // Only the first creature drives the drums.
-        o.OnPlayOrStop = OnPlayOrStop;
+        olivia.OnPlayOrStop = OnPlayOrStop;
 
         var deps = this.gameObject.GetOrAddComponent<ResourceDependency>();
         if (deps != null)

@@ -18,7 +18,7 @@ public class RoomS02R02 : BaseRoom
 	
 	protected string charName = "*/OliviaGRP";
 	
-	protected bool randomizeFoodPreferance = true;
+	protected bool randomizeFoodPreference = true;
 
 	protected override void OnValidateComponent(ValidationResultHandler pResultHandler)
 	{

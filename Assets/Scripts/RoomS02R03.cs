@@ -76,10 +76,10 @@ public class RoomS02R03 : BaseRoom
 				foreach (var touch in Input.touches)
 				{
 					var collider = Physics2D.OverlapPoint(roomCamera.ScreenToWorldPoint(touch.position));
-					var drumitem = ValidateButton(collider);
-					if (drumitem != null)
+					var drum = FindDrum(collider);
+					if (drum != null)
 					{
-						drumitem.Trigger();
+						drum.Trigger();
 					}
 				}
 			}
@@ -89,7 +89,7 @@ public class RoomS02R03 : BaseRoom
 	/// <summary>
 	/// Returns null for any collider outside the kit, including a null collider.
 	/// </summary>
-	private DrumAnimationButton ValidateButton(Collider2D pCollider)
+	private DrumAnimationButton FindDrum(Collider2D pCollider)
 	{
 		foreach (DrumAnimationButton button in _drumKit)
 		{

@@ -23,10 +23,10 @@ public class RoomS04R03 : BaseRoom
 		}
 
 		DropElement dropElement = gameObject.GetComponentInChildren<DropElement>();
-		dropElement.onDropElement = onDropped;
+		dropElement.onDropElement = OnDropped;
 	}
 
-	private void onDropped(DragElement drag, DropElement target)
+	private void OnDropped(DragElement drag, DropElement target)
 	{
 		colorCount++;
 		// Completes on exactly the third drop. colorCount resets on entry.
