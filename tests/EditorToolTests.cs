@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,16 @@ public class EditorToolTests : GameHost
         Assert.Contains("public class AudioDatabase : ValidatableScriptableObject", generated);
         Assert.DoesNotContain("Picture", generated);
         Assert.DoesNotContain("{list}", generated);
+
+        var namespaces = new HashSet<string>();
+        foreach (var type in typeof(ResourceDatabaseGenerator).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()))
+        {
+            namespaces.Add(type.Namespace);
+        }
+        foreach (var line in generated.Split('\n').Where(l => l.StartsWith("using ")))
+        {
+            Assert.Contains(line.Substring(6).TrimEnd(';', '\r'), namespaces);
+        }
     }
 
     [Fact]
